@@ -59,7 +59,7 @@ namespace RocketHelp
 				// For these types the Versao cell holds app.Time and the hidden Time cell is
 				// empty, so CopyVersion keeps the version text. Other rows fill Time, and their
 				// version is left out of the copied text.
-				if (app.Type == App.AppType.Application || app.Type == App.AppType.ServiceMailService)
+				if (app.Type == App.AppType.Service || app.Type == App.AppType.ServiceMailService)
 				{
 					dgvApps.Rows.Add(app.Descricao, app.Time, app.Date, "");
 				}

@@ -1,0 +1,33 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RocketHelp.Tests
+{
+    // Roda cada teste numa thread STA, como a de Program.Main.
+    static class Ui
+    {
+        public static void Run(Action acao)
+        {
+            Exception erro = null;
+            Thread thread = new Thread(() =>
+            {
+                try { acao(); }
+                catch (Exception ex) { erro = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (erro != null)
+                throw new Exception(erro.Message, erro);
+        }
+
+        public static T Controle<T>(Form form, string nome) where T : Control
+        {
+            return (T)form.Controls.Find(nome, true)[0];
+        }
+    }
+}
