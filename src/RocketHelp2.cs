@@ -12,8 +12,34 @@ namespace RocketHelp
 		private IContainer components;
 		private Label pnLateral;
 		private Button btnFechar;
+		private Button btnVersoes;
 		private ToolTip ttRocket;
 		private readonly Settings Config = new Settings();
+
+		static RocketHelp2()
+		{
+			// Os apps móveis leem linhas de um mesmo texto, assim como Service e ServiceMail.
+			string url = new Settings().urlVersoes;
+			VersionRocket.AddApp(1, "Service", url + "service.txt", App.AppType.Service);
+			VersionRocket.AddApp(2, "OS Mobile Android", url + "mobile.txt", App.AppType.OSMobileAndroid);
+			VersionRocket.AddApp(3, "OS Mobile iOS", url + "mobile.txt", App.AppType.OSMobileIOS);
+			VersionRocket.AddApp(4, "OS Supervisor Android", url + "mobile.txt", App.AppType.OSSupervisorAndroid);
+			VersionRocket.AddApp(5, "OS Supervisor iOS", url + "mobile.txt", App.AppType.OSSupervisorIOS);
+			VersionRocket.AddApp(6, "Prospect Mobile Android", url + "mobile.txt", App.AppType.ProspectMobileAndroid);
+			VersionRocket.AddApp(7, "Prospect Mobile iOS", url + "mobile.txt", App.AppType.ProspectMobileIOS);
+			VersionRocket.AddApp(8, "AllManager Android", url + "mobile.txt", App.AppType.AllManagerAndroid);
+			VersionRocket.AddApp(9, "AllManager iOS", url + "mobile.txt", App.AppType.AllManagerIOS);
+			VersionRocket.AddApp(10, "IntegraService", url + "integraservice.txt", App.AppType.IntegraService);
+			VersionRocket.AddApp(11, "IntegraService Web", url + "integraserviceweb.txt", App.AppType.IntegraServiceWeb);
+			VersionRocket.AddApp(12, "NFS-e", url + "nfse.txt", App.AppType.Nfse);
+			VersionRocket.AddApp(13, "Portal do Cliente", url + "portalservice.txt", App.AppType.PortalService);
+			VersionRocket.AddApp(14, "ServiceMail", url + "service.txt", App.AppType.ServiceMailService);
+			VersionRocket.AddApp(15, "GR Desktop", url + "grdesktop.txt", App.AppType.GRDesktop);
+			VersionRocket.AddApp(16, "MessageHub", url + "messagehub.txt", App.AppType.MessageHub);
+			VersionRocket.AddApp(17, "BI Cliente", url + "bicliente.txt", App.AppType.BICliente);
+			VersionRocket.AddApp(18, "PI Back", url + "piback.txt", App.AppType.PIBack);
+			VersionRocket.AddApp(19, "PI Front", url + "pifront.txt", App.AppType.PIFront);
+		}
 
 		public RocketHelp2()
 		{
@@ -34,6 +60,28 @@ namespace RocketHelp
 			}
 			Rectangle tela = Screen.AllScreens[monitor].Bounds;
 			base.Location = new Point(tela.Right - base.Size.Width, tela.Top);
+		}
+
+		private void Versoes_Click(object sender, EventArgs e)
+		{
+			if (VersionRocket.IsOpen)
+			{
+				return;
+			}
+			VersionRocket.GetVersions();
+			VersionRocket.IsOpen = true;
+			FrmVersions frmVersions = Controller.GetFrmVersions(base.Location);
+			frmVersions.FormClosed += Versoes_FormClosed;
+			frmVersions.Show();
+		}
+
+		private void Versoes_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			// Retry é o pedido de atualizar a lista: busca de novo e reabre.
+			if (((Form)sender).DialogResult == DialogResult.Retry)
+			{
+				Versoes_Click(sender, e);
+			}
 		}
 
 		private void Fechar_Click(object sender, EventArgs e)
@@ -61,6 +109,7 @@ namespace RocketHelp
 			components = new Container();
 			pnLateral = new Label();
 			btnFechar = new Button();
+			btnVersoes = new Button();
 			ttRocket = new ToolTip(components);
 			SuspendLayout();
 			// 
@@ -89,6 +138,22 @@ namespace RocketHelp
 			btnFechar.UseVisualStyleBackColor = true;
 			btnFechar.Click += Fechar_Click;
 			// 
+			// btnVersoes
+			// 
+			btnVersoes.Cursor = Cursors.Hand;
+			btnVersoes.FlatAppearance.BorderSize = 0;
+			btnVersoes.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			btnVersoes.FlatAppearance.MouseOverBackColor = Color.FromArgb(71, 71, 71);
+			btnVersoes.FlatStyle = FlatStyle.Flat;
+			btnVersoes.Image = Resources.rocket_24x24;
+			btnVersoes.Location = new Point(8, 3);
+			btnVersoes.Name = "btnVersoes";
+			btnVersoes.Size = new Size(28, 28);
+			btnVersoes.TabIndex = 2;
+			ttRocket.SetToolTip(btnVersoes, "Lista de atualizações dos sistemas");
+			btnVersoes.UseVisualStyleBackColor = true;
+			btnVersoes.Click += Versoes_Click;
+			// 
 			// ttRocket
 			// 
 			ttRocket.AutoPopDelay = 6000;
@@ -100,6 +165,7 @@ namespace RocketHelp
 			AutoScaleMode = AutoScaleMode.None;
 			BackColor = Color.FromArgb(51, 51, 51);
 			ClientSize = new Size(200, 34);
+			Controls.Add(btnVersoes);
 			Controls.Add(btnFechar);
 			Controls.Add(pnLateral);
 			FormBorderStyle = FormBorderStyle.None;

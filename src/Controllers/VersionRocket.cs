@@ -121,6 +121,12 @@ namespace RocketHelp.Controllers
           case AppType.GRDesktop:
             FormatGRDesktop(app, data);
             break;
+          case AppType.PIBack:
+            FormatPIBack(app, data);
+            break;
+          case AppType.PIFront:
+            FormatPIFront(app, data);
+            break;
           default:
             break;
         }

@@ -40,5 +40,14 @@ namespace RocketHelp.Properties {
                 this["fixe"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8765/versoes/")]
+        public string urlVersoes {
+            get {
+                return ((string)(this["urlVersoes"]));
+            }
+        }
     }
 }
