@@ -1,20 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using RocketHelp.Controllers;
 using RocketHelp.Properties;
+using RocketHelp.Shared;
 
 namespace RocketHelp
 {
 	public class RocketHelp2 : Form
 	{
+		private const int WM_HOTKEY = 0x0312;
 		private IContainer components;
 		private Label pnLateral;
 		private Button btnFechar;
 		private Button btnVersoes;
 		private ToolTip ttRocket;
 		private readonly Settings Config = new Settings();
+		private readonly List<GlobalHotkey> hotkeys = new List<GlobalHotkey>();
 
 		static RocketHelp2()
 		{
@@ -62,6 +67,59 @@ namespace RocketHelp
 			base.Location = new Point(tela.Right - base.Size.Width, tela.Top);
 		}
 
+		private void RocketHelp2_Load(object sender, EventArgs e)
+		{
+			try
+			{
+				foreach (Keys tecla in new[] { Keys.C, Keys.X, Keys.F, Keys.L })
+				{
+					GlobalHotkey hotkey = new GlobalHotkey(Constants.CTRL | Constants.SHIFT, tecla, this);
+					hotkey.Register();
+					hotkeys.Add(hotkey);
+				}
+			}
+			catch (Exception ex)
+			{
+				Controller.Notificacao.Warning("Não foi possível registrar as teclas de atalho: " + ex.Message, 5);
+			}
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == WM_HOTKEY)
+			{
+				try
+				{
+					if (m.LParam == Constants.WM_HOTKEY_COPY_PASSWORD)
+					{
+						Clipboard.SetText(Functions.GetPassword());
+						Controller.Notificacao.Write("A senha do dia foi copiada para área de transferência", 3);
+					}
+					else if (m.LParam == Constants.WM_HOTKEY_CLOSE_SERVICE)
+					{
+						Functions.ProccessKill("Service");
+						Controller.Notificacao.Write("O Service foi fechado", 3);
+					}
+					else if (m.LParam == Constants.WM_HOTKEY_FIXED)
+					{
+						Config.fixe = !Config.fixe;
+						Config.Save();
+						base.TopMost = Config.fixe;
+						Controller.Notificacao.Write(Config.fixe ? "RocketHelp fixado sobre as outras janelas" : "RocketHelp não está mais fixado", 3);
+					}
+					else if (m.LParam == Constants.WM_HOTKEY_LEGENDS)
+					{
+						Alert.InformationOK(string.Join("\n", Legends.GetLegends("Tipos de OS").Select(l => l.Valor + " - " + l.Descricao)));
+					}
+				}
+				catch (Exception ex)
+				{
+					Controller.Notificacao.Warning(ex.Message, 5);
+				}
+			}
+			base.WndProc(ref m);
+		}
+
 		private void Versoes_Click(object sender, EventArgs e)
 		{
 			if (VersionRocket.IsOpen)
@@ -91,6 +149,10 @@ namespace RocketHelp
 
 		private void RocketHelp2_FormClosed(object sender, FormClosedEventArgs e)
 		{
+			foreach (GlobalHotkey hotkey in hotkeys)
+			{
+				hotkey.Unregiser();
+			}
 			// Sem o Dispose o ícone fica na bandeja e o processo não termina bem.
 			Controller.Notificacao.notify.Dispose();
 		}
@@ -175,6 +237,7 @@ namespace RocketHelp
 			StartPosition = FormStartPosition.Manual;
 			Text = "RocketHelp";
 			FormClosed += RocketHelp2_FormClosed;
+			Load += RocketHelp2_Load;
 			ResumeLayout(false);
 		}
 	}

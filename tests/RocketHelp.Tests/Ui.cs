@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -23,6 +24,13 @@ namespace RocketHelp.Tests
             thread.Join();
             if (erro != null)
                 throw new Exception(erro.Message, erro);
+        }
+
+        // Entrega WM_HOTKEY à barra como o Windows faria.
+        public static void Atalho(Form barra, IntPtr tecla)
+        {
+            Message m = Message.Create(barra.Handle, 0x0312, IntPtr.Zero, tecla);
+            barra.GetType().GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(barra, new object[] { m });
         }
 
         public static T Controle<T>(Form form, string nome) where T : Control
