@@ -17,6 +17,14 @@ namespace RocketHelp
 		private Label pnLateral;
 		private Button btnFechar;
 		private Button btnVersoes;
+		private Button btnLiberarUnidade;
+		private Panel pnLiberarUnidade;
+		private Label lblChave;
+		private TextBox txtChave;
+		private Label lblData;
+		private TextBox txtData;
+		private Button btnGerarChave;
+		private Button btnLiberar;
 		private ToolTip ttRocket;
 		private readonly Settings Config = new Settings();
 		private readonly List<GlobalHotkey> hotkeys = new List<GlobalHotkey>();
@@ -142,6 +150,43 @@ namespace RocketHelp
 			}
 		}
 
+		private void LiberarUnidade_Click(object sender, EventArgs e)
+		{
+			Controller.btnSelected = (Button)sender;
+			Controller.Expand = !Controller.Expand;
+			base.Size = Controller.GetSize();
+		}
+
+		private void GerarChave_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				CopiarCodigo(new LiberaService().GeraChave(txtChave.Text));
+			}
+			catch (Exception ex)
+			{
+				Controller.Notificacao.Warning(ex.Message, 5);
+			}
+		}
+
+		private void Liberar_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				CopiarCodigo(new LiberaService().GeradorLiberacaoService(txtChave.Text, txtData.Text));
+			}
+			catch (Exception ex)
+			{
+				Controller.Notificacao.Warning(ex.Message, 5);
+			}
+		}
+
+		private void CopiarCodigo(string codigo)
+		{
+			Clipboard.SetText(codigo);
+			Controller.Notificacao.Write(codigo + "\n\nO código foi copiado para área de transferência", 5);
+		}
+
 		private void Fechar_Click(object sender, EventArgs e)
 		{
 			Close();
@@ -172,6 +217,15 @@ namespace RocketHelp
 			pnLateral = new Label();
 			btnFechar = new Button();
 			btnVersoes = new Button();
+			btnLiberarUnidade = new Button();
+			pnLiberarUnidade = new Panel();
+			lblChave = new Label();
+			txtChave = new TextBox();
+			lblData = new Label();
+			txtData = new TextBox();
+			btnGerarChave = new Button();
+			btnLiberar = new Button();
+			pnLiberarUnidade.SuspendLayout();
 			ttRocket = new ToolTip(components);
 			SuspendLayout();
 			// 
@@ -216,6 +270,104 @@ namespace RocketHelp
 			btnVersoes.UseVisualStyleBackColor = true;
 			btnVersoes.Click += Versoes_Click;
 			// 
+			// btnLiberarUnidade
+			// 
+			btnLiberarUnidade.Cursor = Cursors.Hand;
+			btnLiberarUnidade.FlatAppearance.BorderSize = 0;
+			btnLiberarUnidade.FlatAppearance.MouseDownBackColor = Color.Transparent;
+			btnLiberarUnidade.FlatAppearance.MouseOverBackColor = Color.FromArgb(71, 71, 71);
+			btnLiberarUnidade.FlatStyle = FlatStyle.Flat;
+			btnLiberarUnidade.Image = Resources.key_icon;
+			btnLiberarUnidade.Location = new Point(40, 3);
+			btnLiberarUnidade.Name = "btnLiberarUnidade";
+			btnLiberarUnidade.Size = new Size(28, 28);
+			btnLiberarUnidade.TabIndex = 3;
+			btnLiberarUnidade.Tag = "pnLiberarUnidade";
+			ttRocket.SetToolTip(btnLiberarUnidade, "Liberar unidade");
+			btnLiberarUnidade.UseVisualStyleBackColor = true;
+			btnLiberarUnidade.Click += LiberarUnidade_Click;
+			// 
+			// pnLiberarUnidade
+			// 
+			pnLiberarUnidade.Controls.Add(lblChave);
+			pnLiberarUnidade.Controls.Add(txtChave);
+			pnLiberarUnidade.Controls.Add(lblData);
+			pnLiberarUnidade.Controls.Add(txtData);
+			pnLiberarUnidade.Controls.Add(btnGerarChave);
+			pnLiberarUnidade.Controls.Add(btnLiberar);
+			pnLiberarUnidade.Location = new Point(4, 34);
+			pnLiberarUnidade.Name = "pnLiberarUnidade";
+			pnLiberarUnidade.Size = new Size(196, 146);
+			pnLiberarUnidade.TabIndex = 4;
+			// 
+			// lblChave
+			// 
+			lblChave.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			lblChave.ForeColor = SystemColors.ControlLight;
+			lblChave.Location = new Point(8, 4);
+			lblChave.Name = "lblChave";
+			lblChave.Size = new Size(180, 16);
+			lblChave.Text = "Chave";
+			// 
+			// txtChave
+			// 
+			txtChave.Location = new Point(8, 21);
+			txtChave.Name = "txtChave";
+			txtChave.Size = new Size(180, 20);
+			txtChave.TabIndex = 0;
+			// 
+			// lblData
+			// 
+			lblData.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			lblData.ForeColor = SystemColors.ControlLight;
+			lblData.Location = new Point(8, 47);
+			lblData.Name = "lblData";
+			lblData.Size = new Size(180, 16);
+			lblData.Text = "Data";
+			// 
+			// txtData
+			// 
+			txtData.Location = new Point(8, 64);
+			txtData.Name = "txtData";
+			txtData.Size = new Size(180, 20);
+			txtData.TabIndex = 1;
+			// 
+			// btnGerarChave
+			// 
+			btnGerarChave.BackColor = Color.FromArgb(71, 71, 71);
+			btnGerarChave.Cursor = Cursors.Hand;
+			btnGerarChave.FlatAppearance.BorderColor = Color.FromArgb(51, 51, 51);
+			btnGerarChave.FlatAppearance.MouseDownBackColor = Color.Teal;
+			btnGerarChave.FlatStyle = FlatStyle.Flat;
+			btnGerarChave.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			btnGerarChave.ForeColor = SystemColors.ControlLight;
+			btnGerarChave.Location = new Point(8, 100);
+			btnGerarChave.Name = "btnGerarChave";
+			btnGerarChave.Size = new Size(88, 25);
+			btnGerarChave.TabIndex = 2;
+			btnGerarChave.Text = "GERAR CHAVE";
+			ttRocket.SetToolTip(btnGerarChave, "Gerar e copiar a chave da unidade");
+			btnGerarChave.UseVisualStyleBackColor = false;
+			btnGerarChave.Click += GerarChave_Click;
+			// 
+			// btnLiberar
+			// 
+			btnLiberar.BackColor = Color.FromArgb(71, 71, 71);
+			btnLiberar.Cursor = Cursors.Hand;
+			btnLiberar.FlatAppearance.BorderColor = Color.FromArgb(51, 51, 51);
+			btnLiberar.FlatAppearance.MouseDownBackColor = Color.Teal;
+			btnLiberar.FlatStyle = FlatStyle.Flat;
+			btnLiberar.Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			btnLiberar.ForeColor = SystemColors.ControlLight;
+			btnLiberar.Location = new Point(100, 100);
+			btnLiberar.Name = "btnLiberar";
+			btnLiberar.Size = new Size(88, 25);
+			btnLiberar.TabIndex = 3;
+			btnLiberar.Text = "LIBERAR";
+			ttRocket.SetToolTip(btnLiberar, "Gerar e copiar o código de liberação da unidade");
+			btnLiberar.UseVisualStyleBackColor = false;
+			btnLiberar.Click += Liberar_Click;
+			// 
 			// ttRocket
 			// 
 			ttRocket.AutoPopDelay = 6000;
@@ -227,6 +379,8 @@ namespace RocketHelp
 			AutoScaleMode = AutoScaleMode.None;
 			BackColor = Color.FromArgb(51, 51, 51);
 			ClientSize = new Size(200, 34);
+			Controls.Add(pnLiberarUnidade);
+			Controls.Add(btnLiberarUnidade);
 			Controls.Add(btnVersoes);
 			Controls.Add(btnFechar);
 			Controls.Add(pnLateral);
@@ -238,6 +392,8 @@ namespace RocketHelp
 			Text = "RocketHelp";
 			FormClosed += RocketHelp2_FormClosed;
 			Load += RocketHelp2_Load;
+			pnLiberarUnidade.ResumeLayout(false);
+			pnLiberarUnidade.PerformLayout();
 			ResumeLayout(false);
 		}
 	}
