@@ -90,6 +90,14 @@ namespace RocketHelp
 			{
 				Controller.Notificacao.Warning("Não foi possível registrar as teclas de atalho: " + ex.Message, 5);
 			}
+			try
+			{
+				AtualizacaoHandler.Atualizar();
+			}
+			catch (Exception ex)
+			{
+				Controller.Notificacao.Warning("Não foi possível buscar a atualização do RocketHelp: " + ex.Message, 5);
+			}
 		}
 
 		protected override void WndProc(ref Message m)

@@ -49,5 +49,14 @@ namespace RocketHelp.Properties {
                 return ((string)(this["urlVersoes"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://downloads.example/rocket-help/latest/")]
+        public string urlAtualizacao {
+            get {
+                return ((string)(this["urlAtualizacao"]));
+            }
+        }
     }
 }

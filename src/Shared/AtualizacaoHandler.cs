@@ -3,6 +3,7 @@ using System.Net;
 using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
+using RocketHelp.Properties;
 
 namespace RocketHelp.Shared
 {
@@ -13,7 +14,7 @@ namespace RocketHelp.Shared
             if (!ValidarVersao())
             {
                 string tempFile = System.IO.Path.GetTempPath() + "SetupRocketHelp.exe";
-                byte[] setup = new WebClient().DownloadData("https://downloads.example/rocket-help/latest/RocketHelpSetup.exe");
+                byte[] setup = new WebClient().DownloadData(new Settings().urlAtualizacao + "RocketHelpSetup.exe");
                 File.WriteAllBytes(tempFile, setup);
 
                 Process.Start(new ProcessStartInfo
@@ -32,7 +33,7 @@ namespace RocketHelp.Shared
 
         private static bool ValidarVersao() /// valida se a versão é a mesma
         {
-            string versao = new WebClient().DownloadString("https://downloads.example/rocket-help/latest/RocketHelpVersion.txt");
+            string versao = new WebClient().DownloadString(new Settings().urlAtualizacao + "RocketHelpVersion.txt");
 
             if (!File.Exists(".\\RocketHelpVersion.txt"))
             {
