@@ -47,8 +47,8 @@ namespace RocketHelp
 			{
 				message += " atualizado em " + dt_updated + " " + tm_updated;
 			}
-			Controller.Notificacao.Write(message + "\n\nAs informações do sistema foram copiadas para área de transferência", 5);
 			Clipboard.SetText(message);
+			Controller.Notificacao.Write(message + "\n\nAs informações do sistema foram copiadas para área de transferência", 5);
 		}
 
 		private void UpdateList(List<App> list)

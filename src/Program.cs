@@ -31,6 +31,10 @@ namespace RocketHelp
                     {
                         processStart[0].Kill();
                     }
+                    else
+                    {
+                        processStart[1].Kill();
+                    }
                 }                
             }
             while (Process.GetProcessesByName("RocketHelp").Length > 1);

@@ -98,7 +98,7 @@ namespace RocketHelp.Controllers
             Tuple<string, string, DateTime> cache = GetDataURLCache(url);
             if (cache != null)
             {
-                if (DateTime.Now.TimeOfDay.TotalSeconds - cache.Item3.TimeOfDay.TotalSeconds < 20)
+                if ((DateTime.Now - cache.Item3).TotalSeconds < 20)
                 {
                     Console.WriteLine("GetDataURLCache: " + url + " cache: " + cache.Item2.Substring(0, Math.Min(30, cache.Item2.Length)));
                     return cache.Item2;

@@ -53,7 +53,7 @@ namespace RocketHelp.Shared
                         conn[3] = Functions.DecrypSenha(item.Replace("Senha=$#", "").Trim());
                 }
 
-                if (conn.Length < 4)
+                if (Array.IndexOf(conn, null) >= 0)
                 {
                     throw new Exception("Arquivo de configuração inválido, selecione um arquivo válido");
                 }
@@ -91,7 +91,7 @@ namespace RocketHelp.Shared
         public static string GetPassword()
         {
             DateTime d = DateTime.Now;
-            return GetCharPassword(Convert.ToInt32(d.ToString().Substring(0, 1))) + GetCharPassword(Convert.ToInt32(d.ToString().Substring(1, 1))) + GetCharPassword(Convert.ToInt32(d.ToString().Substring(3, 1))) + GetCharPassword(Convert.ToInt32(d.ToString().Substring(4, 1)));
+            return GetCharPassword(Convert.ToInt32(d.ToString("dd-MM").Substring(0, 1))) + GetCharPassword(Convert.ToInt32(d.ToString("dd-MM").Substring(1, 1))) + GetCharPassword(Convert.ToInt32(d.ToString("dd-MM").Substring(3, 1))) + GetCharPassword(Convert.ToInt32(d.ToString("dd-MM").Substring(4, 1)));
         }
 
         private static string GetCharPassword(int num)

@@ -9,7 +9,9 @@ namespace RocketHelp.Shared
         public NotifyIcon notify;
         public Notify(string titulo, System.Drawing.Icon icon)
         {            
+            Titulo = titulo;
             notify = new NotifyIcon();
+            notify.BalloonTipTitle = Titulo;
             notify.Icon = icon;
             notify.Text = "RocketHelp";
             notify.Visible = true;            

@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using RocketHelp.Controllers;
+using RocketHelp.Properties;
 using Xunit;
 
 namespace RocketHelp.Tests
@@ -21,6 +24,12 @@ namespace RocketHelp.Tests
         {
             Ui.Run(() =>
             {
+                // Guardada ontem a uma hora mais tarde que a de agora, a resposta já passou dos 20 s do cache.
+                List<Tuple<string, string, DateTime>> cache = (List<Tuple<string, string, DateTime>>)typeof(Controller)
+                    .GetField("ListCacheURL", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                string url = new Settings().urlVersoes + "piback.txt";
+                cache.RemoveAll(t => t.Item1 == url);
+                cache.Add(Tuple.Create(url, "PI - LastWriteTime         : 01/01/2020 00:00:00 - ", DateTime.Now.AddDays(-1).AddSeconds(5)));
                 using (RocketHelp2 barra = new RocketHelp2())
                 {
                     barra.Show();
