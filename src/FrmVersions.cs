@@ -73,7 +73,6 @@ namespace RocketHelp
 		private void Realocation(Point position)
 		{
 			int monitor = Config.monitor;
-			int num = 0;
 			// A saved monitor index beyond the attached screens falls back to the first screen.
 			if (monitor > Screen.AllScreens.Length - 1)
 			{
@@ -81,7 +80,7 @@ namespace RocketHelp
 			}
 			// The window's right edge meets the chosen screen's right edge, 50 px below the given
 			// Y.
-			base.Location = new Point(Screen.AllScreens[monitor].Bounds.Right - base.Size.Width - num, position.Y + 50);
+			base.Location = new Point(Screen.AllScreens[monitor].Bounds.Right - base.Size.Width, position.Y + 50);
 		}
 
 		private void Versions_Load(object sender, EventArgs e)
@@ -181,7 +180,7 @@ namespace RocketHelp
 		{
 			// The window closes 7 s after losing focus. Versions_Activated stops the timer if
 			// focus returns first.
-			tClosed.Interval = 7000;
+			tClosed.Interval = TIMER_SHOWING;
 			tClosed.Start();
 		}
 
