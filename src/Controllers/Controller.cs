@@ -111,7 +111,7 @@ namespace RocketHelp.Controllers
                 req.Credentials = CredentialCache.DefaultCredentials;
                 req.Timeout = 2000;
 
-                using (Stream stream = ((HttpWebResponse)req.GetResponse()).GetResponseStream())
+                using (Stream stream = req.GetResponse().GetResponseStream())
                 {
                     text = new StreamReader(stream).ReadToEnd();
                 }

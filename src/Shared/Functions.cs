@@ -17,7 +17,7 @@ namespace RocketHelp.Shared
 
                 for (int i = 0; i != texto.Length; i++)
                 {
-                    code = System.Convert.ToInt32(Microsoft.VisualBasic.Strings.Asc(texto.Substring(i, 1))) - 23;
+                    code = Microsoft.VisualBasic.Strings.Asc(texto.Substring(i, 1)) - 23;
                     retorno += System.Convert.ToChar(code);
                 }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using WM_HOTKEY = System.IntPtr;
 
 namespace RocketHelp.Shared
 {
@@ -12,11 +11,11 @@ namespace RocketHelp.Shared
         public const int SHIFT = 0x0004;
         public const int WIN = 0x0008;
 
-        public static WM_HOTKEY WM_HOTKEY_COPY_PASSWORD = new IntPtr(0x430006);
-        public static WM_HOTKEY WM_HOTKEY_CLOSE_SERVICE = new IntPtr(0x580006);
-        public static WM_HOTKEY WM_HOTKEY_FIXED = new IntPtr(0x460006);
-        public static WM_HOTKEY WM_HOTKEY_ADICIONAL = new IntPtr(0x4C0006);
-        public static WM_HOTKEY WM_HOTKEY_LEGENDS = new IntPtr(0x4C0006);
+        public static IntPtr WM_HOTKEY_COPY_PASSWORD = new IntPtr(0x430006);
+        public static IntPtr WM_HOTKEY_CLOSE_SERVICE = new IntPtr(0x580006);
+        public static IntPtr WM_HOTKEY_FIXED = new IntPtr(0x460006);
+        public static IntPtr WM_HOTKEY_ADICIONAL = new IntPtr(0x4C0006);
+        public static IntPtr WM_HOTKEY_LEGENDS = new IntPtr(0x4C0006);
     }
 
     public class GlobalHotkey
@@ -43,7 +42,7 @@ namespace RocketHelp.Shared
 
         public override int GetHashCode()
         {
-            return (int)(modifier ^ key ^ hWnd.ToInt32());
+            return modifier ^ key ^ hWnd.ToInt32();
         }
 
         // registers the hot key

@@ -29,7 +29,7 @@ namespace RocketHelp.Shared
                 }
                 else
                 {
-                    aux = aux + DigitoM10(aux).ToString();
+                    aux = aux + DigitoM10(aux);
                 }
                 string soma = (Convert.ToDouble(aux) + Convert.ToDouble(chave)).ToString();
                 string senha = chave + soma.Substring(soma.Length - 10, 10);
