@@ -113,7 +113,7 @@ namespace RocketHelp
 					}
 					else if (m.LParam == Constants.WM_HOTKEY_CLOSE_SERVICE)
 					{
-						Functions.ProccessKill("Service");
+						Functions.ProcessKill("Service");
 						Controller.Notificacao.Write("O Service foi fechado", 3);
 					}
 					else if (m.LParam == Constants.WM_HOTKEY_FIXED)
@@ -204,7 +204,7 @@ namespace RocketHelp
 		{
 			foreach (GlobalHotkey hotkey in hotkeys)
 			{
-				hotkey.Unregiser();
+				hotkey.Unregister();
 			}
 			// Sem o Dispose o ícone fica na bandeja e o processo não termina bem.
 			Controller.Notificacao.notify.Dispose();

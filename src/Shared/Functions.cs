@@ -7,7 +7,7 @@ namespace RocketHelp.Shared
 {
     class Functions
     {
-        public static string DecrypSenha(string texto)
+        public static string DecryptSenha(string texto)
         {
             string retorno = "";
 
@@ -44,13 +44,13 @@ namespace RocketHelp.Shared
                 foreach (string item in File.ReadAllLines(uriConfig, Encoding.Default))
                 {
                     if (item.StartsWith("Servidor=$#"))
-                        conn[0] = Functions.DecrypSenha(item.Replace("Servidor=$#", "").Trim());
+                        conn[0] = Functions.DecryptSenha(item.Replace("Servidor=$#", "").Trim());
                     if (item.StartsWith("Banco=$#"))
-                        conn[1] = Functions.DecrypSenha(item.Replace("Banco=$#", "").Trim());
+                        conn[1] = Functions.DecryptSenha(item.Replace("Banco=$#", "").Trim());
                     if (item.StartsWith("Usuário=$#"))
-                        conn[2] = Functions.DecrypSenha(item.Replace("Usuário=$#", "").Trim());
+                        conn[2] = Functions.DecryptSenha(item.Replace("Usuário=$#", "").Trim());
                     if (item.StartsWith("Senha=$#"))
-                        conn[3] = Functions.DecrypSenha(item.Replace("Senha=$#", "").Trim());
+                        conn[3] = Functions.DecryptSenha(item.Replace("Senha=$#", "").Trim());
                 }
 
                 if (Array.IndexOf(conn, null) >= 0)
@@ -70,7 +70,7 @@ namespace RocketHelp.Shared
                 throw ex;
             }
         }
-        public static void ProccessKill(string pname)
+        public static void ProcessKill(string pname)
         {
             try
             {

@@ -52,7 +52,7 @@ namespace RocketHelp.Shared
         }
 
         // unregisters the hot key
-        public bool Unregiser()
+        public bool Unregister()
         {
             return UnregisterHotKey(hWnd, id);
         }
