@@ -226,8 +226,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[3].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[3].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatOSMobileIOS(App app, string data)
@@ -235,8 +235,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[4].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[4].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
 
@@ -245,8 +245,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[6].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[6].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatOSSupervisorAndroid(App app, string data)
@@ -254,8 +254,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[5].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[5].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
 
@@ -264,8 +264,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[7].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[7].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatAllManagerAndroid(App app, string data)
@@ -273,8 +273,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[0].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[0].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatAllManagerIOS(App app, string data)
@@ -282,9 +282,9 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[1].Split('=');
+      string[] newVersion = data.Split('\n')[1].Split('=');
 
-      app.NumVersion = newDate[1].Trim();
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatProspectMobileIOS(App app, string data)
@@ -292,8 +292,8 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string[] newDate = data.Split('\n')[8].Split('=');
-      app.NumVersion = newDate[1].Trim();
+      string[] newVersion = data.Split('\n')[8].Split('=');
+      app.NumVersion = newVersion[1].Trim();
       UpdateApp(app);
     }
     public static void FormatGRDesktop(App app, string data)
@@ -301,8 +301,7 @@ namespace RocketHelp.Controllers
       if (data.Length <= 0)
         return;
 
-      string newDate = data.Replace("\r\n", "").Trim();
-      app.NumVersion = newDate;
+      app.NumVersion = data.Replace("\r\n", "").Trim();
       UpdateApp(app);
     }
 
