@@ -74,16 +74,16 @@ namespace RocketHelp.Shared
         }
         public static string DescriptografaSenha(string texto)
         {
-            string str = "";
+            string retorno = "";
             try
             {
-                int num = 0;
+                int code = 0;
                 for (int i = 0; i != texto.Length; i++)
                 {
-                    num = Convert.ToInt32(Convert.ToChar(texto.Substring(i, 1))) - 0x17;
-                    str = str + Convert.ToChar(num).ToString();
+                    code = Convert.ToInt32(Convert.ToChar(texto.Substring(i, 1))) - 0x17;
+                    retorno = retorno + Convert.ToChar(code).ToString();
                 }
-                return str;
+                return retorno;
             }
             catch (Exception exception)
             {
@@ -92,16 +92,16 @@ namespace RocketHelp.Shared
         }
         private string CriptografaSenha(string texto)
         {
-            string str = "";
+            string retorno = "";
             try
             {
-                int num = 0;
+                int code = 0;
                 for (int i = 0; i != texto.Length; i++)
                 {
-                    num = Convert.ToInt32(Convert.ToChar(texto.Substring(i, 1))) + 0x17;
-                    str = str + Convert.ToChar(num).ToString();
+                    code = Convert.ToInt32(Convert.ToChar(texto.Substring(i, 1))) + 0x17;
+                    retorno = retorno + Convert.ToChar(code).ToString();
                 }
-                return str;
+                return retorno;
             }
             catch (Exception exception)
             {
